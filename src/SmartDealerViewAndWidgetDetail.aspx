@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="SmartDealerViewAndWidgetDetail.aspx.cs" Inherits="FrontEnd_SmartDealerViewAndWidgetDetail" %>
