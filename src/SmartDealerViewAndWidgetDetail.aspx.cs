@@ -22,7 +22,7 @@ public partial class FrontEnd_SmartDealerViewAndWidgetDetail : System.Web.UI.Pag
     string DBPWD = "";
     string Token = "";
     string MarketSegmentId = "";
-    string ToTimeIntervalken = "";
+    string TimeInterval = "";
     string DBDSNBit = "";
     string colsep = "~";
     string rowsep = "|";
@@ -131,7 +131,7 @@ public partial class FrontEnd_SmartDealerViewAndWidgetDetail : System.Web.UI.Pag
 
                 if (nvQS["TimeInterval"] != null)
                 {
-                    ToTimeIntervalken = nvQS["TimeInterval"].Trim();
+                    TimeInterval = nvQS["TimeInterval"].Trim();
                 }
                 if (nvQS["DBDSNBit"] != null)
                 {
@@ -171,7 +171,7 @@ public partial class FrontEnd_SmartDealerViewAndWidgetDetail : System.Web.UI.Pag
                     // Token, MarketSegmentId and TimeInterval default to empty strings, so a
                     // missing or non-numeric value throws here and ends in the catch below with no
                     // response body.
-                    DataSet dsRes = databaseOdinFE.ExecuteDataSet("stp_GetPeriodicMarketMovementData", Convert.ToInt32(Token), Convert.ToInt32(MarketSegmentId), Convert.ToInt32(ToTimeIntervalken));
+                    DataSet dsRes = databaseOdinFE.ExecuteDataSet("stp_GetPeriodicMarketMovementData", Convert.ToInt32(Token), Convert.ToInt32(MarketSegmentId), Convert.ToInt32(TimeInterval));
 
 
                     // A result with no rows writes nothing to the response; "No record found" is
