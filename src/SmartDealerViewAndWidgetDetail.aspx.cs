@@ -45,7 +45,7 @@ public partial class FrontEnd_SmartDealerViewAndWidgetDetail : System.Web.UI.Pag
         {
             try
             {
-                string enctype = Convert.ToString(Request.QueryString["type"]);
+                string enctype = Request.QueryString["type"];
 
                 // Type "1" carries Base64 text and type "2" carries TDES-encrypted text in "enct";
                 // any other type, or a missing "enct", falls back to reading the plain query
@@ -54,7 +54,7 @@ public partial class FrontEnd_SmartDealerViewAndWidgetDetail : System.Web.UI.Pag
                 {
                     if (Request.QueryString["enct"] != null)
                     {
-                        string encParam = Convert.ToString(Request.QueryString["enct"]);
+                        string encParam = Request.QueryString["enct"];
                         if (enctype == "1")
                         {
                             string strDesc = String.Empty;
@@ -77,7 +77,7 @@ public partial class FrontEnd_SmartDealerViewAndWidgetDetail : System.Web.UI.Pag
                         }
                         else if (enctype == "2")
                         {
-                            nvQS = HttpUtility.ParseQueryString(Convert.ToString(CommonMethods.DecryptTDES(encParam, ConfigManager.WAVE_API_KEY)));
+                            nvQS = HttpUtility.ParseQueryString(CommonMethods.DecryptTDES(encParam, ConfigManager.WAVE_API_KEY));
                             ErrorLog.WriteLog("SmartDealerViewAndWidgetDetail.aspx", "2.SmartDealerViewAndWidgetDetailParameter", MaskSecrets(nvQS));
 
                         }
@@ -157,16 +157,14 @@ public partial class FrontEnd_SmartDealerViewAndWidgetDetail : System.Web.UI.Pag
                 {
                     for (int i = 0; i < Arr_ColSeq.Length; i++)
                     {
-                        dtNew.Columns.Add(Arr_ColSeq[i].Trim().ToString());
+                        dtNew.Columns.Add(Arr_ColSeq[i].Trim());
                        
                     }
                 }
                
                 #endregion
 
-                    string DbconnectionString = string.Empty;
-                    DbconnectionString = GenericConfigManager.ODINFEED_CONN_STRING;
-                    Database databaseOdinFE = DatabaseFactory.CreateDatabase(DbconnectionString, true);
+                    Database databaseOdinFE = DatabaseFactory.CreateDatabase(GenericConfigManager.ODINFEED_CONN_STRING, true);
 
                     // Token, MarketSegmentId and TimeInterval default to empty strings, so a
                     // missing or non-numeric value throws here and ends in the catch below with no
@@ -190,13 +188,13 @@ public partial class FrontEnd_SmartDealerViewAndWidgetDetail : System.Web.UI.Pag
                             // Each output column is read by the same name from the stored
                             // procedure result, so every name in colSeq must exist as a result
                             // column or the row copy throws.
-                            dtNew.Rows[i][Arr_ColSeq[j].Trim().ToString()] = dsRes.Tables[0].Rows[i][Arr_ColSeq[j].Trim().ToString()];
+                            dtNew.Rows[i][Arr_ColSeq[j].Trim()] = dsRes.Tables[0].Rows[i][Arr_ColSeq[j].Trim()];
                         }
                     }
 
                     // Columns are joined with colsep and rows with rowsep, for example
                     // "Title~Size~URL|Title2~Size2~URL2" with the defaults.
-                    strRes = FECommonMethod.ProcessDataTable(dtNew, Convert.ToString(colsep), Convert.ToString(rowsep));
+                    strRes = FECommonMethod.ProcessDataTable(dtNew, colsep, rowsep);
 
                     Page.Response.ContentType = "text/plain";
                     // Stops the browser from reading the delimited text as another content type.
